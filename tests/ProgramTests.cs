@@ -23,7 +23,7 @@ namespace ECU_INTERFACE.Tests
         }
 
         /* The built ECU_INTERFACE.exe under mono, as a user starts it, in a new HOME, through http_proxy at the given port. */
-        private int Calistir(int vekil_portu, out string cikti, params string[] args)
+        private Process Baslat(int vekil_portu, params string[] args)
         {
             ProcessStartInfo bilgi = new ProcessStartInfo("mono", "ECU_INTERFACE.exe " + string.Join(" ", args));
             bilgi.WorkingDirectory = AppDomain.CurrentDomain.BaseDirectory;
@@ -33,7 +33,12 @@ namespace ECU_INTERFACE.Tests
             bilgi.EnvironmentVariables["HOME"] = ev;
             bilgi.EnvironmentVariables["LANG"] = "C.UTF-8";
             bilgi.EnvironmentVariables["http_proxy"] = "http://127.0.0.1:" + vekil_portu;
-            using (Process program = Process.Start(bilgi))
+            return Process.Start(bilgi);
+        }
+
+        private int Calistir(int vekil_portu, out string cikti, params string[] args)
+        {
+            using (Process program = Baslat(vekil_portu, args))
             {
                 cikti = program.StandardOutput.ReadToEnd();
                 program.WaitForExit();
@@ -93,6 +98,16 @@ namespace ECU_INTERFACE.Tests
             Calistir(BosPort(), out cikti);
             Assert.Contains("\n0\tView Parameters\n", cikti);
             Assert.DoesNotContain("Parametre izle", cikti);
+
+            /* The reader leaves after the first line, as with "| head -1": the choice is kept all the same. */
+            using (Process program = Baslat(BosPort(), "3"))
+            {
+                program.StandardOutput.ReadLine();
+                program.StandardOutput.Close();
+                program.WaitForExit();
+            }
+            Calistir(BosPort(), out cikti);
+            Assert.Contains("\n0\tНаблюдать параметры\n", cikti);
         }
 
         [Fact]
@@ -103,6 +118,9 @@ namespace ECU_INTERFACE.Tests
             Assert.Contains("\n0\tParametre izle\n", cikti);
 
             Calistir(BosPort(), out cikti, "9");
+            Assert.Contains("\n0\tParametre izle\n", cikti);
+
+            Calistir(BosPort(), out cikti, "-1");
             Assert.Contains("\n0\tParametre izle\n", cikti);
             Assert.Contains("\n490\tOBD Ayarları EKÜ'ye Yükleniyor...", cikti);
             Assert.DoesNotContain("\n139\t", cikti);

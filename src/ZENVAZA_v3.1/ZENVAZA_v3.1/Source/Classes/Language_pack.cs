@@ -1968,7 +1968,7 @@ namespace ECU_INTERFACE.classes
             try
             {
                 int language = Convert.ToInt32(Registry.GetValue("HKEY_CURRENT_USER\\SyleDor\\language", "Language", "1"));
-                if (language == 0 || language > 4)
+                if (language < 1 || language > 4)
                 {
                     language = 1;
                 }
@@ -1982,7 +1982,10 @@ namespace ECU_INTERFACE.classes
 
         public void Set_system_language(int language_code)
         {
-            Registry.SetValue("HKEY_CURRENT_USER\\SyleDor\\language", "Language", language_code);
+            using (RegistryKey anahtar = Registry.CurrentUser.CreateSubKey("SyleDor\\language"))
+            {
+                anahtar.SetValue("Language", language_code);
+            }
         }
 
         public string secilen_dile_gore_string_ver(int string_numarasi)
