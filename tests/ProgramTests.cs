@@ -119,11 +119,11 @@ namespace ECU_INTERFACE.Tests
 
             Calistir(BosPort(), out cikti, "9");
             Assert.Contains("\n0\tParametre izle\n", cikti);
+            Assert.Contains("\n490\tOBD Ayarları EKÜ'ye Yükleniyor...", cikti);
+            Assert.DoesNotContain("\n139\t", cikti);
 
             Calistir(BosPort(), out cikti, "-1");
             Assert.Contains("\n0\tParametre izle\n", cikti);
-            Assert.Contains("\n490\tOBD Ayarları EKÜ'ye Yükleniyor...", cikti);
-            Assert.DoesNotContain("\n139\t", cikti);
         }
 
         [Fact]
